@@ -34,10 +34,8 @@ namespace Zalmera.Roof
 			//Object is behind the panel
 			if(collider.CompareTag("BehindPanel")){
 				isBehindPanel=true;
-				// Only the first panel hit is kept, so the pull-back always uses that panel's
-				// bounds even if another panel is hit later.
-				if(targetCollider2D==null) 
-					targetCollider2D=collider;
+				// The panel of this drop is kept, so the pull-back uses its bounds.
+				targetCollider2D=collider;
 			}
 			
 			//for pickup scene

@@ -71,9 +71,9 @@ namespace Zalmera.Room1
 
             //clone only one time
             if (isClone) return;
-            // The copy is hidden and appears only as the next folder; on the fourth pick no copy
-            // is made.
-            if (DataManager.Instance.BackDeskFolders < 4)
+            // The copy is hidden and appears only as the next folder; the first three picks make
+            // one each, so four folders in all, and on the fourth pick no copy is made.
+            if (DataManager.Instance.BackDeskFolders < 3)
             {
                 GameObject go = Instantiate(this.gameObject, defaultPosition, Quaternion.identity) as GameObject;
                 if (go)

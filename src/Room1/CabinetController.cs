@@ -57,11 +57,11 @@ namespace Zalmera.Room1 {
 
             //Object container position correction
             float cabinetWidth = cabinetDrawer.mask.sprite.rect.width;
-			// Overhang in pixels: a 300 px sprite in a 200 px drawer gives 100, scale 1-100/200 =
-			// 0.5. A sprite twice the drawer width or wider gives scale 0 or less.
+			// Overhang in pixels: a 300 px sprite in a 200 px drawer gives 100, scale 1-100/300 =
+			// 2/3, so the object fits the drawer's width.
 			float objWidth = spriteRenderer.sprite.rect.width  - cabinetWidth;
 			if(objWidth>0){
-				float scale=1-(objWidth/cabinetWidth);
+				float scale=1-(objWidth/spriteRenderer.sprite.rect.width);
 				obj.localScale =Vector3.one * scale;
 			}
 			

@@ -30,7 +30,7 @@ namespace Zalmera.Room3
 
             bool isOpen = animator.GetBool(param);
 
-            string soundToPlay = !isOpen ? "Jail Cell Door Close" : "Jail Cell Door Open";
+            string soundToPlay = !isOpen ? "Jail Cell Door Open" : "Jail Cell Door Close";
             SoundManager.Instance.Play(SoundManager.SoundType.Effect, soundToPlay);   
 
 

@@ -195,7 +195,7 @@ namespace Zalmera.Utils
 			case Scene.Fishtank:
 				// This position is kept so the next Menu, Garage or Ingame entry can restore it
 				// and then clear it.
-				lastPosCam = this.transform.position;
+				lastPosCam = camera.position;
 				MoveOnScreen (UIController.Instance.FishtankOverlay, true);
 				MoveOnScreen (UIController.Instance.IngameOverlay, false);
 				MoveOnScreen (UIController.Instance.MenuOverlay, false);
