@@ -49,9 +49,10 @@ namespace UnityEngine
 				if (behaviour.gameObject.activeInHierarchy)
 					behaviour.Tick (dt);
 			foreach (GameObject go in objects.ToArray ())
-				foreach (Component component in go.components.ToArray ())
-					if (component is AudioSource && go.activeInHierarchy)
-						((AudioSource)component).Tick (dt);
+				if (go.activeInHierarchy)
+					foreach (Component component in go.components.ToArray ())
+						if (component is AudioSource)
+							((AudioSource)component).Tick (dt);
 			Input.down = false;
 		}
 
@@ -125,7 +126,7 @@ namespace UnityEngine
 			GameObject copy = new GameObject (original.name) { tag = original.tag, layer = original.layer };
 			copy.SetActive (original.activeSelf);
 			foreach (Component component in original.components) {
-				Component target = component is Transform && component.GetType () == typeof(Transform)
+				Component target = component.GetType () == typeof(Transform)
 					? copy.transform : (Component)Activator.CreateInstance (component.GetType (), true);
 				if (target != copy.transform)
 					copy.Attach (target);

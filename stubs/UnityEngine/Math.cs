@@ -31,7 +31,8 @@ namespace UnityEngine
 
 		public static bool operator == (Vector2 a, Vector2 b)
 		{
-			return (a - b).x * (a - b).x + (a - b).y * (a - b).y < 1e-10f;
+			Vector2 d = a - b;
+			return d.x * d.x + d.y * d.y < 1e-10f;
 		}
 
 		public static bool operator != (Vector2 a, Vector2 b)

@@ -19,9 +19,11 @@ namespace UnityEngine
 		/// </summary>
 		public static Camera main {
 			get {
-				foreach (GameObject go in Engine.objects)
-					if (go.tag == "MainCamera" && go.activeInHierarchy && go.GetComponent<Camera> () != null)
-						return go.GetComponent<Camera> ();
+				foreach (GameObject go in Engine.objects) {
+					Camera camera = go.tag == "MainCamera" && go.activeInHierarchy ? go.GetComponent<Camera> () : null;
+					if (camera != null)
+						return camera;
+				}
 				return null;
 			}
 		}
