@@ -27,10 +27,12 @@ namespace Zalmera {
 		public bool IsPlaying { get { return source.isPlaying; } }
 
 		public void Play () {
+			StopAllCoroutines();
 			source.Play();
 		}
 
 		public void Stop () {
+			StopAllCoroutines();
 			source.Stop();
 		}
 

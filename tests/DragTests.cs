@@ -61,10 +61,14 @@ public class DragTests : World
 		SpriteRenderer seat = Target ("Seat", "Seat", 3, 0).gameObject.AddComponent<SpriteRenderer> ();
 		seat.sortingLayerName = "Cars";
 		seat.sortingOrder = 4;
+		Target ("Sensor", "Sensor", -3, 0);
+		kid.GetComponent<AttachToTarget> ().ignoreSnap = "Sensor";
 		Frames ();
-		Drag (0, 1, 3, 1);
-		Frames (30);
+		Drag (0, 1, -3, 1);
 		SpriteRenderer body = kid.GetComponent<SpriteRenderer> ();
+		Assert.Equal (("Default", 0, null), (body.sortingLayerName, body.sortingOrder, kid.transform.parent));
+		Drag (-3, 1, 3, 1);
+		Frames (30);
 		Assert.Equal (("Cars", 5, "Cars", 6), (body.sortingLayerName, body.sortingOrder, hat.sortingLayerName, hat.sortingOrder));
 		Assert.Equal (new Vector3 (3, -1), kid.transform.position);
 	}

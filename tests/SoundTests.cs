@@ -44,6 +44,16 @@ public class SoundTests : World
 		sounds.Fade (Background, "Them", .2f);
 		Frames (61);
 		Assert.Equal (.2f, music.Volume);
+		sounds.Fade (Background, "Them", 1);
+		music.Stop ();
+		Frames (61);
+		Assert.Equal (.2f, music.Volume);
+		sounds.audioEffs = new[] { new AudioClip { name = "Knock", length = .5f } };
+		AudioController knock = sounds.Play (Effect, "Knock", 1, true);
+		Frames (40);
+		Assert.Same (knock, sounds.Play (Effect, "Bell", .5f));
+		Frames (65);
+		Assert.Equal (.5f, knock.Volume);
 	}
 
 	[Fact]

@@ -29,13 +29,16 @@ namespace Zalmera.Controller {
 		}
 
 		/// <summary>
-		/// The dropped character goes onto the target sprite's layer, above it; the bottom offset makes
-		/// its middle, not its bottom anchor, land on the target.
+		/// The dropped character goes onto the target sprite's layer, above it (on a target without a
+		/// sprite it keeps its own); the bottom offset makes its middle, not its bottom anchor, land
+		/// on the target.
 		/// </summary>
 		public void OnUpdateLayers (Collider2D col) {
 			SpriteRenderer target = col.GetComponentInParent<SpriteRenderer>();
-			spriteRenderer.sortingLayerID = target.sortingLayerID;
-			spriteRenderer.sortingOrder = target.sortingOrder + 1;
+			if (target != null) {
+				spriteRenderer.sortingLayerID = target.sortingLayerID;
+				spriteRenderer.sortingOrder = target.sortingOrder + 1;
+			}
 			MouseDown();
 			GetComponent<AttachToTarget>().bottomOffset = GetComponent<BoxCollider2D>().offset;
 		}
