@@ -35,8 +35,9 @@ namespace Zalmera
 
 			private bool IsAllowed (Type type)
 			{
-				// Types from the assembly of the requested T are always accepted.
-				if (type.Assembly == allowedAssembly)
+				// Types from the assembly of the requested T are always accepted, unless that is the
+				// core library, whose types are held to the rules below.
+				if (type.Assembly == allowedAssembly && allowedAssembly != typeof(object).Assembly)
 					return true;
 				// Outside that assembly, only core library types are considered, and delegate
 				// types never are.

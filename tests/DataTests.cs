@@ -56,5 +56,8 @@ public class DataTests : World
 		Assert.Throws<SerializationException> (() => Utilities.DeserializeObject<Save> (Utilities.SerializeObject (new Save { extra = new ArrayList () })));
 		Assert.Throws<InvalidCastException> (() => Utilities.DeserializeObject<Save> (Utilities.SerializeObject (new List<int> ())));
 		Assert.Throws<FormatException> (() => Utilities.DeserializeObject<Save> ("not base64!"));
+		// a core-library T is held to the same rules as any other core type
+		Assert.Equal (new[] { 3 }, Utilities.DeserializeObject<List<int>> (Utilities.SerializeObject (new List<int> { 3 })));
+		Assert.Throws<SerializationException> (() => Utilities.DeserializeObject<ArrayList> (Utilities.SerializeObject (new ArrayList ())));
 	}
 }

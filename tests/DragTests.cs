@@ -160,7 +160,16 @@ public class DragTests : World
 		GameObject hat = Make ("Hat", 0, 0, 0, man.hatPlaceHolder);
 		Target ("Desk", "Desk", 3, 0);
 		Target ("Car", "DriverSeat", -3, 0);
+		Make ("Pilot", 0, -3, 0, Target ("Heli", "HeliSeat", 0, -3).transform);
 		Frames ();
+		// across an occupied seat and back, the character is not seated and keeps its hats
+		Engine.Press (Screen (0, 0));
+		Engine.Move (Screen (0, -3));
+		Frames ();
+		Engine.Move (Screen (0, 0));
+		Frames ();
+		Engine.Release ();
+		Assert.True (hat.activeSelf);
 		Engine.Press (Screen (0, 0));
 		Engine.Move (Screen (3, 0));
 		Frames ();

@@ -54,9 +54,17 @@ public class Room1Tests : World
 		folder.foldersParent = Make ("Folders").transform;
 		Frames ();
 		for (int pick = 1; pick <= 4; pick++) {
-			if (pick == 4)
+			float from = 0;
+			if (pick == 4) {
 				Click (-4, 4);
-			Drag (0, 0, 3, 0);
+				// dropped on the desk while the drawer is open, it stays out of the drawer
+				Make ("Desk", -3, -3, 1).AddComponent<BoxCollider2D> ();
+				Drag (0, 0, -3, -3);
+				Frames (20);
+				Assert.Equal (0, drawers [0].container.childCount);
+				from = -3;
+			}
+			Drag (from, from, 3, 0);
 			Frames (20);
 			Assert.Equal (pick < 4 ? 1 : 0, folder.foldersParent.childCount);
 			Assert.True (pick == 4 || !folder.foldersParent.GetChild (0).GetComponent<SpriteRenderer> ().enabled);

@@ -107,7 +107,7 @@ namespace Zalmera.Room1
         void TargetAction(Collider2D collider)
         {
             MonoBehaviour.print(cabinet.isDrawerOpen);
-            if (cabinet.isDrawerOpen){
+            if (collider.tag == "Cabinet" && cabinet.isDrawerOpen){
                 // The result is not used.
                 bool success = cabinet.HandlePlaceFolder();
                 SetCabinetDrawers(true); //active drawer contaienr child, so script can delete clones

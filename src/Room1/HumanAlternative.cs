@@ -35,8 +35,8 @@ namespace Zalmera.Room1 {
 		void TargetActionDrag(Collider2D  col){
 			//custom layers
 			//if Object is dragging over car seat, then update sprite and prevent update sprite on airplane seat
-			if (col.gameObject.tag == "DriverSeat" || col.gameObject.tag == "HeliSeat"){
-				// Car and helicopter seats also hide the hat holders on release.
+			if ((col.gameObject.tag == "DriverSeat" || col.gameObject.tag == "HeliSeat") && col.transform.childCount == 0){
+				// Free car and helicopter seats also hide the hat holders on release.
 				isInTheCar = true;
 			}
 			
