@@ -18,8 +18,8 @@ namespace Zalmera
 		public BoxCollider2D heliSeat;
 		public Toggle[] buttons;
 
-		internal AudioController topRottorSound;
-		internal AudioController rearRotorSOund;
+		internal AudioController topRotorSound;
+		internal AudioController rearRotorSound;
 		internal AudioController windSockSound;
 		internal AudioController takeOffSound;
 		private bool isDoorOpened = false;
@@ -29,8 +29,8 @@ namespace Zalmera
 
 		void Start () {
 			// play/stop sounds
-			topRottorSound = SoundManager.Instance.Init(SoundManager.SoundType.Effect, "Helicopter Main Propeller Loop", 1, true);
-			rearRotorSOund = SoundManager.Instance.Init(SoundManager.SoundType.Effect, "Helicopter Rear Propeller Loop", 1, true);
+			topRotorSound = SoundManager.Instance.Init(SoundManager.SoundType.Effect, "Helicopter Main Propeller Loop", 1, true);
+			rearRotorSound = SoundManager.Instance.Init(SoundManager.SoundType.Effect, "Helicopter Rear Propeller Loop", 1, true);
 			windSockSound = SoundManager.Instance.Init(SoundManager.SoundType.Effect, "Windsock Blowing Loop", 1, true);
 			takeOffSound = SoundManager.Instance.Init(SoundManager.SoundType.Effect, "Helicopter Take Off Valkyrie Version 2", 1, false);
 
@@ -49,8 +49,8 @@ namespace Zalmera
 			// While layer 3 is in "OnAir" the rotor volumes are left alone, so the takeoff keeps
 			// its rotor sound whatever scene is shown.
 			if(helicopterAnim.GetCurrentAnimatorStateInfo(3).IsName("OnAir")) return;
-			topRottorSound.Volume = volume;
-			rearRotorSOund.Volume = volume;
+			topRotorSound.Volume = volume;
+			rearRotorSound.Volume = volume;
 		}
 
 		/// <summary>
@@ -59,8 +59,8 @@ namespace Zalmera
 		/// </summary>
 		public void RotorSounds(int volume){
 			if(!isRoofScene) return;
-			topRottorSound.Volume = volume;
-			rearRotorSOund.Volume = volume;
+			topRotorSound.Volume = volume;
+			rearRotorSound.Volume = volume;
 		}
 
 		public void Helicopter(string state) {
@@ -74,12 +74,12 @@ namespace Zalmera
 				// seat while the door is open.
 				isDoorOpened = !isDoorOpened; HeliSeat (isDoorOpened); break;
 			case "RotorTop": 
-				if(topRottorSound.IsPlaying) topRottorSound.Stop();
-				else topRottorSound.Play();
+				if(topRotorSound.IsPlaying) topRotorSound.Stop();
+				else topRotorSound.Play();
 				break;
 			case "RotorBack": 
-				if(rearRotorSOund.IsPlaying) rearRotorSOund.Stop();
-				else rearRotorSOund.Play();
+				if(rearRotorSound.IsPlaying) rearRotorSound.Stop();
+				else rearRotorSound.Play();
 				break;
 			}
 
@@ -128,7 +128,7 @@ namespace Zalmera
 			if (!helicopterAnim.GetCurrentAnimatorStateInfo (1).IsName ("RotorBack")) return;
 			if (!helicopterAnim.GetCurrentAnimatorStateInfo (3).IsName ("Default")) return;
 
-			StartCoroutine(YWaitToFinishCutScene());
+			StartCoroutine(WaitToFinishCutScene());
 
 			// Calls itself again after 10 seconds, one second after the buttons come back, and
 			// takes off again if the rotors are still running.
@@ -137,7 +137,7 @@ namespace Zalmera
 			takeOffSound.Play ();
 		}
 
-		public IEnumerator YWaitToFinishCutScene(){
+		public IEnumerator WaitToFinishCutScene(){
 			foreach (Toggle button in buttons)
 				button.interactable = false;
 			// Buttons stay locked for 9 seconds of the takeoff cut scene so no other animation can

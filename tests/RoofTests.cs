@@ -46,9 +46,9 @@ public class RoofTests : World
 		Assert.Equal ((1, "Default", false, false), (Heard ("eff_Helicopter Door Close"), State (2), center.heliSeat.enabled, seatBack.enabled));
 		center.Helicopter ("RotorTop");
 		center.Helicopter ("RotorBack");
-		Assert.Equal (("RotorTop", "RotorBack", true, true), (State (0), State (1), center.topRottorSound.IsPlaying, center.rearRotorSOund.IsPlaying));
+		Assert.Equal (("RotorTop", "RotorBack", true, true), (State (0), State (1), center.topRotorSound.IsPlaying, center.rearRotorSound.IsPlaying));
 		center.Helicopter ("RotorTop");
-		Assert.Equal (("Default", false), (State (0), center.topRottorSound.IsPlaying));
+		Assert.Equal (("Default", false), (State (0), center.topRotorSound.IsPlaying));
 		center.RoofLights ();
 		center.RoofLights ();
 		Assert.Equal ((1, 1, true), (Heard ("eff_Helipad Lights Turn On"), Heard ("eff_Helipad Lights Turn Off"), center.lights.GetCurrentAnimatorStateInfo (0).IsName ("Default")));
@@ -79,16 +79,16 @@ public class RoofTests : World
 		HeliSoundsControl events = Add<HeliSoundsControl> ("Rotors");
 		events.commandCenter = center;
 		events.gameObject.SendMessage ("SetSoundsVolume", 0);
-		Assert.Equal (0, center.topRottorSound.Volume);
+		Assert.Equal (0, center.topRotorSound.Volume);
 		EventManager.Instance.TriggerChangeScene (Scene.Menu);
 		events.gameObject.SendMessage ("SetSoundsVolume", 1);
-		Assert.Equal ((0f, 0f, 0f), (center.rearRotorSOund.Volume, center.windSockSound.Volume, center.takeOffSound.Volume));
+		Assert.Equal ((0f, 0f, 0f), (center.rearRotorSound.Volume, center.windSockSound.Volume, center.takeOffSound.Volume));
 		heli.Play ("OnAir", 3);
 		EventManager.Instance.TriggerChangeScene (Scene.Roof);
-		Assert.Equal ((0f, 1f), (center.topRottorSound.Volume, center.windSockSound.Volume));
+		Assert.Equal ((0f, 1f), (center.topRotorSound.Volume, center.windSockSound.Volume));
 		heli.Play ("Default", 3);
 		EventManager.Instance.TriggerChangeScene (Scene.Roof);
-		Assert.Equal (1, center.topRottorSound.Volume);
+		Assert.Equal (1, center.topRotorSound.Volume);
 	}
 
 	[Fact]

@@ -124,10 +124,10 @@ namespace Zalmera.Utils
 			bgSound = SoundManager.Instance.Init (SoundManager.SoundType.Background, "My Town Police - Music DEMO b", .2f, true);
 			menuSound = SoundManager.Instance.Init (SoundManager.SoundType.Background, "My Town Police - Music (second time) DEMO", .2f, true);
 
-			EventManager.Instance.OnChangeScene += TranzitionTo;
+			EventManager.Instance.OnChangeScene += TransitionTo;
 			// currentScene is static, so the first transition applies whatever scene was stored
 			// last, or Ingame by default.
-			TranzitionTo (currentScene);
+			TransitionTo (currentScene);
 		}
 
 		/// <summary>
@@ -145,10 +145,10 @@ namespace Zalmera.Utils
 		}
 
 		/// <summary>
-		/// Tranze the camera and the Overlay on to.
+		/// Moves the camera and the overlays to a scene.
 		/// </summary>
 		/// <param name="nextScene">New scene.</param>
-		private void TranzitionTo (Zalmera.Model.Scene nextScene)
+		private void TransitionTo (Zalmera.Model.Scene nextScene)
 		{
 			camera = Camera.main.transform;
 			// Half the camera width plus 0.01. For a width of 20 this gives 10.01, so a camera
@@ -333,7 +333,7 @@ namespace Zalmera.Utils
 		private void OnDestroy ()
 		{
 			// Unsubscribe so scene changes no longer reach a destroyed manager.
-			EventManager.Instance.OnChangeScene -= TranzitionTo;
+			EventManager.Instance.OnChangeScene -= TransitionTo;
 		}
 
 		/// <summary>
