@@ -55,7 +55,7 @@ namespace Zalmera {
 
 			if(!disableSnap){
                 // in Scene 4, need to reset the UpdateChildsLayers offsetvalue , then apply it with collider offsets/size
-                UpdateChildsLayers updChilds=((Component)col.transform).GetComponentInParent<UpdateChildsLayers>();
+                UpdateChildsLayers updChilds=col.transform.GetComponentInParent<UpdateChildsLayers>();
                 // Resets the target hierarchy's layer offsets before the snap so the new child is
                 // placed from fresh values.
                 if(updChilds != null)updChilds.MouseDown();

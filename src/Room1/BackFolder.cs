@@ -108,8 +108,7 @@ namespace Zalmera.Room1
         {
             MonoBehaviour.print(cabinet.isDrawerOpen);
             if (collider.tag == "Cabinet" && cabinet.isDrawerOpen){
-                // The result is not used.
-                bool success = cabinet.HandlePlaceFolder();
+                cabinet.HandlePlaceFolder();
                 SetCabinetDrawers(true); //active drawer contaienr child, so script can delete clones
                 // Placement waits a moment so it runs after this drop is fully handled.
                 Invoke("WaitUntilMouseIsUp", 0.01f);

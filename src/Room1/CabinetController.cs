@@ -34,7 +34,6 @@ namespace Zalmera.Room1 {
             CabinetDrawer cabinetDrawer = drawers[lastOpenedDrawer].GetComponent<CabinetDrawer>();
 
             //hide mask effect in cabinet - apply sorting layer id and orderer to sprite
-            int order = cabinetDrawer.mask.sortingOrder;
             int sortingID = cabinetDrawer.mask.sortingLayerID;
 
             //Setting up parameters - set parent of the folder to CurrentDraggableFolder parent in open container

@@ -79,7 +79,7 @@ namespace Zalmera.Room2
 				if (coll.CompareTag ("Mouth")) {
 					isEaten = true;
 					// lifetime counts down from 4 only while the donut is held over a mouth.
-					lifetime -= Time.deltaTime * 1;
+					lifetime -= Time.deltaTime;
 					if (lifetime <= 0) {
 						if (!sounds [3].IsPlaying)
 							sounds [3].Play ();

@@ -241,7 +241,7 @@ namespace Zalmera.Utils
 				case Scene.Garage:
 					// Coming from the garage glides to the right end of the town, half a camera
 					// width inside the right limit.
-					StartCoroutine ("SceneLerp", rightLimitIngame.transform.position - cameraOffset);
+					StartCoroutine ("SceneLerp", rightLimitIngame.position - cameraOffset);
 					break;
 				default:
 					if (lastPosCam == Vector3.zero)
