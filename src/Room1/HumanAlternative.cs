@@ -95,10 +95,8 @@ namespace Zalmera.Room1 {
 		
 		void HatsState()
 		{
-			// The loop variable hides this component's transform; only children of hatPlaceHolder
-			// are toggled.
-			foreach(Transform transform in hatPlaceHolder){
-				transform.gameObject.SetActive(!isInTheCar);
+			foreach(Transform hat in hatPlaceHolder){
+				hat.gameObject.SetActive(!isInTheCar);
 			}
 		}
 

@@ -9,7 +9,7 @@ namespace Zalmera.Room1
         public string[] safeSounds;
 
         private Animator animator;
-        private AnimController ac;
+        private AnimController animController;
 
         private int clickCount; // 몇 번 클릭했는지 세는 변수
 
@@ -37,16 +37,16 @@ namespace Zalmera.Room1
         /// </summary>
         private void ToggleState()
         {
-            // Holds the new state, the inverse of the current flag; true means the door now opens.
-            bool beforeValue = !animator.GetBool(param);
-            animator.SetBool(param, beforeValue);
+            // The inverse of the current flag; true means the door now opens.
+            bool isOpening = !animator.GetBool(param);
+            animator.SetBool(param, isOpening);
 
             // Closing restarts the three-click sequence before the next toggle.
-            if (!beforeValue)
+            if (!isOpening)
                 clickCount = 0;
 
-            string st = beforeValue ? "Safe Open" : "Safe Close";
-            SoundManager.Instance.Play(SoundManager.SoundType.Effect, st, 1, false, false, true);
+            string soundCue = isOpening ? "Safe Open" : "Safe Close";
+            SoundManager.Instance.Play(SoundManager.SoundType.Effect, soundCue, 1, false, false, true);
         }
     }
 }

@@ -60,7 +60,7 @@ namespace Zalmera.Room2
         /// <summary>
         /// object  counter
         /// </summary>
-        static Dictionary <string, int> cc;
+        static Dictionary <string, int> objectCounter;
 		/// <summary>
 		/// Called on first frame.
 		/// </summary>
@@ -109,8 +109,8 @@ namespace Zalmera.Room2
             // The voice is chosen by the name of the mouth's parent, so a mouth must have a
             // parent. An unlisted name keeps "None", which is passed to Init as the clip name.
             // Each array used must be non-empty, since Random.Range(0, 0) returns 0.
-            string name = collider.transform.parent.name;
-			switch (name) {
+            string characterName = collider.transform.parent.name;
+			switch (characterName) {
 			case "Burglar1":
 			case "Burglar2":
 				sfx = thiefSounds [Random.Range (0, thiefSounds.Length)];

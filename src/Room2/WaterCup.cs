@@ -106,13 +106,13 @@ namespace Zalmera.Room2
 				return;
 			// isClone is set only after Instantiate, so the copy starts with it false and will
 			// itself spawn the next cup when picked.
-			var tmp = Instantiate (this.gameObject, defaultPosition, Quaternion.identity) as GameObject;
-			if (tmp) {
-				tmp.transform.SetParent (waterMachine);
-				tmp.GetComponent<SpriteRenderer> ().enabled = false;
+			var copy = Instantiate (this.gameObject, defaultPosition, Quaternion.identity) as GameObject;
+			if (copy) {
+				copy.transform.SetParent (waterMachine);
+				copy.GetComponent<SpriteRenderer> ().enabled = false;
 				// This drops the "(Clone)" suffix Unity adds, so the copy carries the original's
 				// name.
-				tmp.name = this.name;
+				copy.name = this.name;
 			}
 			isClone = true;
 		}
